@@ -4,13 +4,15 @@ using System;
 using System.Collections.Generic;
 using System.Globalization;
 using System.Linq;
+using System.Reflection;
 using UnityEngine;
+using UnityEngine.UI;
 
 public static class Program {
 
 	/// <summary>Seconds in one frame.</summary>
 	public const float Frame = 0.02f;
-	const string Usage = "usage: dotnet run --project example -- calibrate x y z x2 y2 z2 | loading S | lod d0 d1 ... | pivot x,y,z ... | fire [steps] (see README)";
+	const string Usage = "usage: dotnet run --project example -- calibrate x y z x2 y2 z2 | loading S | lod d0 d1 ... | pivot x,y,z ... | fire|heli [steps] (see README)";
 
 	static Queue<string> words;
 	/// <summary>The words of the step being played.</summary>
@@ -32,6 +34,7 @@ public static class Program {
 			case "lod": Lod(); break;
 			case "pivot": Pivot(); break;
 			case "fire": Fire(); break;
+			case "heli": Heli(); break;
 			default: throw new UsageException();
 			}
 			return 0;
@@ -108,6 +111,36 @@ public static class Program {
 		child.transform.parent = parent.transform;
 		child.transform.localPosition = localPosition;
 		return child;
+	}
+
+	static AudioClip Clip(string name) {
+		return new AudioClip { name = name };
+	}
+
+	static Texture Blank(string name) {
+		return new Texture2D(1, 1) { name = name };
+	}
+
+	/// <summary>An Animation with a clip of that length for each name; the first is its default clip.</summary>
+	static Animation Clips(GameObject target, float length, params string[] names) {
+		Animation animation = target.AddComponent<Animation>();
+		foreach(string name in names)
+			animation.AddClip(new AnimationClip { name = name, length = length }, name);
+		animation.clip = animation[names[0]].clip;
+		return animation;
+	}
+
+	/// <summary>A private field of a script, as the editor's debug inspector shows it.</summary>
+	static object Field(object script, string name) {
+		return script.GetType().GetField(name, BindingFlags.NonPublic | BindingFlags.Instance).GetValue(script);
+	}
+
+	/// <summary>A collision with a new object of that tag, delivered to a live target as the engine does.</summary>
+	public static void Collide(GameObject target, string tag) {
+		GameObject other = new GameObject(tag + " object");
+		other.tag = tag;
+		if(target)
+			target.SendMessage("OnCollisionEnter", new Collision { gameObject = other, collider = other.AddComponent<SphereCollider>() });
 	}
 
 	static string Names(IEnumerable<UnityEngine.Object> played) {
@@ -215,5 +248,87 @@ public static class Program {
 			fire.SendMessage("OnParticleCollision", from);
 			Step();
 		}
+	}
+
+	/// <summary>The helicopter on the ground at the end of the runway, set up as the game does.</summary>
+	static void Heli() {
+		GameObject ground = new GameObject("Ground");
+		ground.layer = 12;
+		ground.transform.position = new Vector3(0, 60, 0);
+		ground.AddComponent<Collider>();
+		GameObject camera = new GameObject("Main Camera");
+		camera.tag = "MainCamera";
+		camera.AddComponent<Camera>();
+		camera.AddComponent<AudioSource>();
+		JetSounds jet = camera.AddComponent<JetSounds>();
+		jet.takeOffSound = Clip("TakeOff");
+		jet.flightSound = Clip("Flight");
+		Slider slider = new GameObject("Slider2D").AddComponent<Slider>();
+		slider.maxValue = 18;
+		GameObject heli = new GameObject("Helicopter");
+		heli.SetActive(false);
+		heli.transform.position = new Vector3(0, 61, 0);
+		Clips(heli, 1, "Rotor");
+		heli.AddComponent<Rigidbody>();
+		heli.AddComponent<AudioSource>();
+		heli.AddComponent<FlightOnHit>().SoundOnHit = new[] { Clip("Hit") };
+		heli.AddComponent<DamageManager>().HP = 1000;
+		heli.AddComponent<AccelerometerCalibrator>();
+		HeliController c = heli.AddComponent<HeliController>();
+		c.UpperY = 120;
+		c.LowerY = 60.5f;
+		c.Forward = Blank("Forward");
+		c.Back = Blank("Back");
+		c.halos = Child("Halos", heli, Vector3.zero);
+		c.myBody = Child("Body", heli, Vector3.zero).transform;
+		c.heliAudio = Child("Rotor", heli, Vector3.zero).AddComponent<AudioSource>();
+		c.sliderValues = slider;
+		c.particleEffect = Child("Dust", heli, new Vector3(0, -1, 0));
+		c.wheels = new GameObject[2];
+		for(int i = 0; i < 2; i++) {
+			c.wheels[i] = Child("Wheel", heli, new Vector3(i * 2 - 1, -1, 0));
+			c.wheels[i].AddComponent<SphereCollider>();
+			Clips(c.wheels[i], 1, "Gear");
+		}
+		c.wheels1 = c.wheels[0].AddComponent<playanimation802>();
+		c.wheels2 = c.wheels[1].AddComponent<playanimation802>();
+		Child("Tyres", heli, new Vector3(0, -1, 0)).AddComponent<RotateTyres>();
+		heli.SetActive(true);
+		string[] buttons = { "start", "climb", "descend" };
+		Play(step => {
+			switch(step) {
+			case "press":
+			case "release":
+				int finger = Array.IndexOf(buttons, Word());
+				if(finger < 0)
+					throw new UsageException();
+				Rect r = (Rect)Field(c, new[] { "RectStart", "RectForward", "RectBack" }[finger]);
+				Vector2 at = new Vector2(r.x + r.width / 2, Screen.height - r.y - r.height / 2);
+				if(step == "release" && words.Count > 0 && words.Peek() == "outside") {
+					Word();
+					at = new Vector2(Screen.width / 2, Screen.height / 2);
+				}
+				fingers[finger] = new Touch { fingerId = finger, position = at, phase = step == "press" ? TouchPhase.Began : TouchPhase.Ended };
+				Step();
+				break;
+			case "engine": c.StartEngine(); break;
+			case "slider": slider.value = Number(); break;
+			case "keys": Input.axes["Horizontal"] = Number(); Input.axes["Vertical"] = Number(); break;
+			case "tilt":
+				Application.platform = RuntimePlatform.Android;
+				Application.isMobilePlatform = true;
+				Input.acceleration = new Vector3(Number(), Number(), 0);
+				break;
+			case "crash": Collide(heli, Word()); Step(); break;
+			default: return false;
+			}
+			return true;
+		}, () => {
+			Console.WriteLine($"  {(heli ? "HP " + heli.GetComponent<DamageManager>().HP : "destroyed")}, position {heli.transform.position}, heading {heli.transform.localEulerAngles.y:F1}, "
+				+ $"currentSpeed {HeliController.currentSpeed:F2}, start {c.start}, fly {Field(c, "fly")}");
+			Console.WriteLine($"  slider {slider.minValue}..{slider.maxValue} at {slider.value:0.##}, gear open {c.wheels1.isOpen}, tyres turning {RotateTyres.rotateTyre}, halos {(c.halos.activeSelf ? "on" : "off")}");
+			Console.WriteLine($"  camera played {Names(camera.GetComponent<AudioSource>().played)}; helicopter played {Names(heli.GetComponent<AudioSource>().played.Concat(AudioSource.playedAtPoint))}");
+			Console.WriteLine("  buttons drawn: " + (GUI.drawn.Count == 0 ? "none" : string.Join(", ", GUI.drawn.Select(d => d.texture.name + " " + d.rect))));
+		});
 	}
 }

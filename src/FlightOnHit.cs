@@ -20,7 +20,8 @@ public class FlightOnHit : MonoBehaviour
 
     void OnCollisionEnter(Collision collision)
     {
-        bool foundTag = false;
+        // A hit counts on an object tagged with one of Tag, and every hit counts while terrainHitDestroy is set.
+        bool foundTag = terrainHitDestroy || Array.IndexOf(Tag, collision.gameObject.tag) >= 0;
 
         if (foundTag)
         {

@@ -561,14 +561,14 @@ public class HeliController : MonoBehaviour {
 			}
 			else if(t.phase == TouchPhase.Canceled){
 				if(!Pause.p){
-					if(RectForward.Contains(TouchPos) && forwardFID == t.fingerId)
+					if(forwardFID == t.fingerId)
 					{
 						forwardFID = -1;
 						RectForward = RectForwardN;
 					}
 					
 					
-					if(RectBack.Contains(TouchPos) && backFID == t.fingerId)
+					if(backFID == t.fingerId)
 					{
 						backFID = -1;
 						RectBack = RectBackN;
@@ -577,16 +577,15 @@ public class HeliController : MonoBehaviour {
 			}
 			else if(t.phase == TouchPhase.Ended){
 				if(!Pause.p){
-					// A finger that is lifted outside the rect it pressed keeps its id, so the
-					// button stays held until that id is reused.
-					if(RectForward.Contains(TouchPos) && forwardFID == t.fingerId)
+					// The finger that holds a button releases it wherever it is lifted.
+					if(forwardFID == t.fingerId)
 					{
 						forwardFID = -1;
 						RectForward = RectForwardN;
 					}
 					
 					
-					if(RectBack.Contains(TouchPos) && backFID == t.fingerId)
+					if(backFID == t.fingerId)
 					{
 						backFID = -1;
 						RectBack = RectBackN;
