@@ -12,7 +12,7 @@ public static class Program {
 
 	/// <summary>Seconds in one frame.</summary>
 	public const float Frame = 0.02f;
-	const string Usage = "usage: dotnet run --project example -- calibrate x y z x2 y2 z2 | loading S | lod d0 d1 ... | pivot x,y,z ... | fire|heli [steps] (see README)";
+	const string Usage = "usage: dotnet run --project example -- calibrate x y z x2 y2 z2 | loading S | lod d0 d1 ... | pivot x,y,z ... | fire|heli|deer [steps] (see README)";
 
 	static Queue<string> words;
 	/// <summary>The words of the step being played.</summary>
@@ -35,6 +35,7 @@ public static class Program {
 			case "pivot": Pivot(); break;
 			case "fire": Fire(); break;
 			case "heli": Heli(); break;
+			case "deer": Deer(); break;
 			default: throw new UsageException();
 			}
 			return 0;
@@ -330,5 +331,92 @@ public static class Program {
 			Console.WriteLine($"  camera played {Names(camera.GetComponent<AudioSource>().played)}; helicopter played {Names(heli.GetComponent<AudioSource>().played.Concat(AudioSource.playedAtPoint))}");
 			Console.WriteLine("  buttons drawn: " + (GUI.drawn.Count == 0 ? "none" : string.Join(", ", GUI.drawn.Select(d => d.texture.name + " " + d.rect))));
 		});
+	}
+
+	/// <summary>Two deer of the herd, the first a target, and the hunt's control object.</summary>
+	static void Deer() {
+		GameObject control = new GameObject("GamePlayControl");
+		control.AddComponent<GamePlayScript>();
+		control.AddComponent<Gun>();
+		GameObject canvas = new GameObject("Canvas");
+		GameObject shotText = new GameObject("ShotText");
+		shotText.AddComponent<Text>();
+		Transform final = Point(0, 150);
+		final.gameObject.AddComponent<FinalPoint>();
+		List<AnimalBehavior> herd = new List<AnimalBehavior>();
+		Func<AnimalBehavior> another = () => {
+			AnimalBehavior deer = Deer(herd.Count * 20, canvas, shotText, final);
+			herd.Add(deer);
+			return deer;
+		};
+		another().thisIsTarget = true;
+		another();
+		Func<AnimalBehavior> chosen = () => {
+			int n = (int)Number();
+			if(n < 1 || n > herd.Count)
+				throw new UsageException();
+			return herd[n - 1];
+		};
+		Play(step => {
+			switch(step) {
+			case "fire": AnimalBehavior.gunFire = true; break;
+			case "hit":
+				AnimalBehavior deer = chosen();
+				string part = Word();
+				Collider struck = part == "Head" ? deer.myHead : part == "Body" ? deer.myBody : throw new UsageException();
+				int health = (int)Number();
+				if(deer && struck.enabled) {
+					deer.health = health;
+					deer.GotHit(part + " shot", part);
+				}
+				break;
+			case "stop": chosen().Stop(); break;
+			case "direct": another().DirectRunState(); Step(); break;
+			default: return false;
+			}
+			return true;
+		}, () => {
+			foreach(AnimalBehavior deer in herd)
+				Console.WriteLine($"  {deer.name}: " + (deer ? $"state {deer.state} {Field(deer, "currentAnimation")} at {deer.transform.position} health {deer.health}, played {Names(deer.GetComponent<AudioSource>().played)}" : "gone"));
+			IEnumerable<string> texts = UnityEngine.Object.FindObjectsOfType<Text>().Where(t => t.transform.parent == canvas.transform).Select(t => t.text);
+			Console.WriteLine($"  targetNumber {GamePlayScript.targetNumber}, levelClear {GamePlayScript.levelClear}, gameOver {GamePlayScript.gameOver}, shot texts: {string.Join(", ", texts.DefaultIfEmpty("none"))}");
+		});
+	}
+
+	static Transform Point(float x, float z) {
+		GameObject point = new GameObject("Point");
+		point.transform.position = new Vector3(x, 0, z);
+		return point.transform;
+	}
+
+	/// <summary>A deer set up as the game does, facing +z: one walk point ahead and one behind, then a run to the final point.</summary>
+	static AnimalBehavior Deer(float x, GameObject canvas, GameObject shotText, Transform final) {
+		GameObject deer = new GameObject("Deer" + (x / 20 + 1));
+		deer.transform.position = new Vector3(x, 0, 0);
+		Clips(deer, 2, "DeerIdle", "DeerWalk", "DeerLook", "DeerSprint", "DeerDeath", "DeerHit", "DeerTurnLeft", "DeerTurnRight", "DeerRunDeath");
+		deer.AddComponent<AudioSource>();
+		deer.AddComponent<NavMeshAgent>();
+		AnimalBehavior a = deer.AddComponent<AnimalBehavior>();
+		a.idlePose = new[] { "DeerIdle" };
+		a.walkPose = new[] { "DeerWalk" };
+		a.lookPose = new[] { "DeerLook" };
+		a.runPose = new[] { "DeerSprint" };
+		a.deathPose = new[] { "DeerDeath" };
+		a.shotPose = new[] { "DeerHit" };
+		a.turnLeftPose = new[] { "DeerTurnLeft" };
+		a.turnRightPose = new[] { "DeerTurnRight" };
+		a.runDeathPose = new[] { "DeerRunDeath" };
+		a.cryFX = Clip("DeerCry");
+		a.dieFX = Clip("DeerDie");
+		a.fallFX = Clip("DeerFall");
+		a.myBody = deer.AddComponent<CapsuleCollider>();
+		a.myHead = deer.AddComponent<SphereCollider>();
+		a.shotTextPoints = new[] { Child("ShotTextPoint", deer, new Vector3(0, 3, 0)).transform };
+		a.canvas = canvas;
+		a.shotText = shotText;
+		a.runningSpeed = 8;
+		a.walkPoints = new[] { Point(x, 20), Point(x, -20) };
+		a.runningPoints = new[] { Point(x + 30, 60), final };
+		return a;
 	}
 }

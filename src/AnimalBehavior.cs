@@ -481,13 +481,13 @@ public class AnimalBehavior : MonoBehaviour {
 			
 			} else {
 
-				// The agent keeps moving for one second before StopAgent halts it. deathPose needs
-				// at least two entries.
+				// The agent keeps moving for one second before StopAgent halts it. A deer killed
+				// while running plays one of runDeathPose.
 				Invoke("StopAgent", 1);
 
 				state = 7;
 				animationStarted = false;
-				currentAnimation = deathPose[1];
+				currentAnimation = runDeathPose[Random.Range(0, runDeathPose.Length)];
 				GetComponent<Animation>().CrossFade(currentAnimation, 0.5f, PlayMode.StopAll);
 				run = true;
 				
