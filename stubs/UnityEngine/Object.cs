@@ -50,10 +50,6 @@ namespace UnityEngine {
 			}
 			return found.ToArray();
 		}
-
-		public override string ToString() {
-			return name;
-		}
 	}
 
 	public sealed class GameObject : Object {
