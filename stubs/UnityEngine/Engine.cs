@@ -58,7 +58,7 @@ namespace UnityEngine {
 			foreach(var i in invokes.ToArray()) {
 				if(i.due <= time + 1e-6) {
 					invokes.Remove(i);
-					if(i.target && !i.target.gameObject.destroyed)
+					if(i.target)
 						Call(i.target, i.method, null);
 				}
 			}
