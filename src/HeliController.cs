@@ -768,11 +768,11 @@ public class HeliController : MonoBehaviour {
 	
 	
 	void OnCollisionEnter(Collision col){					
-		bool isCollisionSoundNecessary = true;  				
-		// Any contact that is not tagged Landing applies 1000 damage.
+		bool isCollisionSoundNecessary = false;  				
+		// Any contact that is not tagged Landing applies 1000 damage and plays the crash sound.
 		if(col.gameObject.tag != "Landing")  				
 		{
-			isCollisionSoundNecessary  = false;  			
+			isCollisionSoundNecessary  = true;  			
 			
 			gameObject.GetComponent<DamageManager>().ApplyDamage(1000,col.gameObject);  
 		}	

@@ -46,7 +46,7 @@ public class HeliTests {
 		Engine.Step(Program.Frame);
 		Assert.Equal(hp, heli.GetComponent<DamageManager>().HP);
 		Assert.Equal(hp > 0, (bool)heli);
-		Assert.Equal(fast || tag == "Landing", heli.GetComponent<AudioSource>().played.Any(c => c.name == "CarCrash"));
+		Assert.Equal(tag != "Landing", heli.GetComponent<AudioSource>().played.Any(c => c.name == "CarCrash"));
 		Assert.Equal(fast || tag == "Scene", AudioSource.playedAtPoint.Count == 1);
 	}
 
