@@ -374,6 +374,10 @@ public class AnimalBehavior : MonoBehaviour {
 
 			float a2 = Vector3.Angle(walkPoints[walkIndex].position - transform.position, transform.forward);
 
+			// Angle is unsigned, so a walk point on the left is measured the other way round, past 180°.
+			if(Vector3.Cross(transform.forward, walkPoints[walkIndex].position - transform.position).y < 0)
+				a2 = 360.0f - a2;
+
 			// Within 45° of the walk point, walking or running resumes.
 			if(a2 >= 0.0f && a2 <= 45.0f || a2 >= 315.0f && a2 <= 360.0f) {
 

@@ -70,6 +70,17 @@ public class DeerTests {
 	}
 
 	[Fact]
+	public void ADeerTurnsTheShortWayToAWalkPointOnItsLeft() {
+		ScriptTests.Run("deer");
+		AnimalBehavior deer = Deer(1);
+		deer.walkPoints[0].position = new Vector3(-20, 0, -5);
+		deer.state = 1;
+		Wait(3.5f);
+		Assert.Equal(1, deer.state);
+		Assert.InRange(deer.transform.localEulerAngles.y, 295f, 305f);
+	}
+
+	[Fact]
 	public void StopFreezesTheHerdUntilAHitThatSetsItRunning() {
 		ScriptTests.Run("deer", "wait", "3", "stop", "1", "wait", "0.1");
 		Vector3 first = Deer(1).transform.position, second = Deer(2).transform.position;

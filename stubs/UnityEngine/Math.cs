@@ -43,6 +43,10 @@ namespace UnityEngine {
 			return (float)(Math.Acos(cos) * 180 / Math.PI);
 		}
 
+		public static Vector3 Cross(Vector3 a, Vector3 b) {
+			return new Vector3(a.y * b.z - a.z * b.y, a.z * b.x - a.x * b.z, a.x * b.y - a.y * b.x);
+		}
+
 		public static Vector3 operator +(Vector3 a, Vector3 b) { return new Vector3(a.x + b.x, a.y + b.y, a.z + b.z); }
 		public static Vector3 operator -(Vector3 a, Vector3 b) { return new Vector3(a.x - b.x, a.y - b.y, a.z - b.z); }
 		public static Vector3 operator -(Vector3 a) { return new Vector3(-a.x, -a.y, -a.z); }
@@ -106,12 +110,8 @@ namespace UnityEngine {
 		/// <summary>Turns a vector.</summary>
 		public static Vector3 operator *(Quaternion q, Vector3 v) {
 			Vector3 u = new Vector3(q.x, q.y, q.z);
-			Vector3 t = Cross(u, v) * 2;
-			return v + t * q.w + Cross(u, t);
-		}
-
-		private static Vector3 Cross(Vector3 a, Vector3 b) {
-			return new Vector3(a.y * b.z - a.z * b.y, a.z * b.x - a.x * b.z, a.x * b.y - a.y * b.x);
+			Vector3 t = Vector3.Cross(u, v) * 2;
+			return v + t * q.w + Vector3.Cross(u, t);
 		}
 	}
 
