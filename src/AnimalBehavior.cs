@@ -171,9 +171,9 @@ public class AnimalBehavior : MonoBehaviour {
 					
 				}
 				
-				GetComponent<Animation>()[currentAnimation].speed = 1.0f;
-				
 			}
+
+			GetComponent<Animation>()[currentAnimation].speed = 1.0f;
 		}
 
 		// The run flag makes this fire once per deer.
@@ -421,11 +421,11 @@ public class AnimalBehavior : MonoBehaviour {
 				
 					if(a2 > 45.0f && a2 <= 180.0f) {
 						
-						transform.Rotate(new Vector3(0, 20.0f * Time.fixedDeltaTime, 0));
+						transform.Rotate(new Vector3(0, 20.0f * Time.deltaTime, 0));
 						
 					} else {
 						
-						transform.Rotate(new Vector3(0, -20.0f * Time.fixedDeltaTime, 0));
+						transform.Rotate(new Vector3(0, -20.0f * Time.deltaTime, 0));
 						
 					}
 				

@@ -222,12 +222,11 @@ public class HeliController : MonoBehaviour {
 		
 		if(fly){									
 			if(transform.position.y < 62.0f){		
-				// Each assignment replaces the last one, so only FreezeRotationZ is left in
-				// effect.
+				// Each flag is added to the last, so position and rotation are all frozen.
 				GetComponent<Rigidbody>().constraints = RigidbodyConstraints.FreezeAll;  	
-				GetComponent<Rigidbody>().constraints = RigidbodyConstraints.FreezeRotationX; 
-				GetComponent<Rigidbody>().constraints = RigidbodyConstraints.FreezeRotationY; 
-				GetComponent<Rigidbody>().constraints = RigidbodyConstraints.FreezeRotationZ; 
+				GetComponent<Rigidbody>().constraints |= RigidbodyConstraints.FreezeRotationX; 
+				GetComponent<Rigidbody>().constraints |= RigidbodyConstraints.FreezeRotationY; 
+				GetComponent<Rigidbody>().constraints |= RigidbodyConstraints.FreezeRotationZ; 
 			}
 			else{
 				GetComponent<Rigidbody>().constraints = RigidbodyConstraints.None;				
@@ -718,7 +717,7 @@ public class HeliController : MonoBehaviour {
 				
 				if(fs < 0){												
 					Debug.Log("Im Here");
-					currentSpeed = Mathf.Lerp(currentSpeed, reverseSpeedMax * fs, Time.deltaTime); 			
+					currentSpeed = Mathf.Lerp(currentSpeed, reverseSpeedMax * -fs, Time.deltaTime); 			
 				}
 				else{													
 					
