@@ -171,9 +171,9 @@ public class HeliController : MonoBehaviour {
 		// speedmax 17.5 the target is about -2.8 degrees.
 		bodyRotationX = Mathf.Lerp( bodyRotationX, (-takeOffSpeed)/ speedmax *8.0f , Time.deltaTime * 1.2f); 
 	
-		sliderValues.GetComponent<Slider>().minValue = 0f; 							
-		sliderValues.GetComponent<Slider>().maxValue = 18f; 							
-		currentSpeed = sliderValues.GetComponent<Slider>().value; 		
+		sliderValues.minValue = 0f; 							
+		sliderValues.maxValue = 18f; 							
+		currentSpeed = sliderValues.value; 		
 		fly = true; 													
 	}
 	
@@ -273,25 +273,22 @@ public class HeliController : MonoBehaviour {
 				if(!takeOff){									
 					sliderValues.enabled = true;				
 					
-					float tempVal = 0.0f;						
-					sliderValues.GetComponent<Slider>().minValue = tempVal;	
-					float low = tempVal;							
+					sliderValues.minValue = 0.0f;	
 					
-					tempVal = 12.0f;							
-					sliderValues.GetComponent<Slider>().maxValue = tempVal;	
-					float high = tempVal;						
+					float high = 12.0f;						
+					sliderValues.maxValue = high;	
 					
 					// Once the slider passes 2 during the ground roll, it locks at 12 for the rest
 					// of the roll.
-					if(sliderValues.GetComponent<Slider>().value > 2 && fixedSlider == true){		
+					if(sliderValues.value > 2 && fixedSlider == true){		
 						fixedSlider = false;							
 					}
 					if(fixedSlider == false){								
-						sliderValues.GetComponent<Slider>().value = 12.0f;				
+						sliderValues.value = high;				
 																			
 					}
 					
-					if(sliderValues.GetComponent<Slider>().value > 2){					
+					if(sliderValues.value > 2){					
 						GameObject.Find("Main Camera").GetComponent<JetSounds>().BeforeTakeOff();	
 						particleEffect.SetActive(true);		
 						
@@ -633,7 +630,7 @@ public class HeliController : MonoBehaviour {
 		
 			// In flight the slider is the speed source, so any speed changes made below are
 			// overwritten again on the next frame.
-			currentSpeed = sliderValues.GetComponent<Slider>().value;			
+			currentSpeed = sliderValues.value;			
 			
 			// For tilting the body
 			if(transform.position.y > 63.0f){
