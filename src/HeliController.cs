@@ -55,8 +55,8 @@ public class HeliController : MonoBehaviour {
 	public Texture cockpitView;
 	
 	public float UpperY;					
-	bool Here;								
-	float valueChange;						
+	bool flyingForward;								
+	float forwardTilt;						
 	public float LowerY;						
 	
 	public ParticleEmitter waterP;			
@@ -600,12 +600,12 @@ public class HeliController : MonoBehaviour {
 				angle  = Mathf.Lerp(angle, 6f, Time.deltaTime * 2.0f); 
 			}
 			
-			bool intro = true;
+			bool decaying = true;
 			if(currentHeightSpd >= -0.1f && currentHeightSpd <= 0.1f){
 				currentHeightSpd = 0.0f;
-				intro = false;
+				decaying = false;
 			}
-			if(intro == true){
+			if(decaying == true){
 				currentHeightSpd = Mathf.Lerp(currentHeightSpd, 0.0f, Time.deltaTime); 
 			}
 			transform.Translate(Vector3.up * Time.deltaTime * currentHeightSpd);   
@@ -643,7 +643,7 @@ public class HeliController : MonoBehaviour {
 				// branch below never runs there.
 				float fs = Mathf.Abs(input.y) ; 			
 
-				valueChange = fs; 							
+				forwardTilt = fs; 							
 				
 				
 				// Camera audio pitch steps toward targets of 1.0, 0.7, 0.45 or 0 by speed band. A
@@ -666,7 +666,7 @@ public class HeliController : MonoBehaviour {
 				}
 				
 				if(fs < 0){							
-					Here = false;					
+					flyingForward = false;					
 					currentSpeed = Mathf.Lerp(currentSpeed, reverseSpeedMax * fs, Time.deltaTime); 		
 					
 				}
@@ -684,7 +684,7 @@ public class HeliController : MonoBehaviour {
 						}  
 					}
 					else{
-						Here = true;						
+						flyingForward = true;						
 						transform.Translate(Vector3.forward * Time.deltaTime * 2.0f  * currentSpeed);     
 					}
 					
