@@ -372,14 +372,14 @@ public class AnimalBehavior : MonoBehaviour {
 
 		case 6:
 
-			float a2 = Vector3.Angle(walkPoints[walkIndex].position - transform.position, transform.forward);
+			float turnAngle = Vector3.Angle(walkPoints[walkIndex].position - transform.position, transform.forward);
 
 			// Angle is unsigned, so a walk point on the left is measured the other way round, past 180°.
 			if(Vector3.Cross(transform.forward, walkPoints[walkIndex].position - transform.position).y < 0)
-				a2 = 360.0f - a2;
+				turnAngle = 360.0f - turnAngle;
 
 			// Within 45° of the walk point, walking or running resumes.
-			if(a2 >= 0.0f && a2 <= 45.0f || a2 >= 315.0f && a2 <= 360.0f) {
+			if(turnAngle >= 0.0f && turnAngle <= 45.0f || turnAngle >= 315.0f && turnAngle <= 360.0f) {
 
 				
 				if(!run) {
@@ -401,7 +401,7 @@ public class AnimalBehavior : MonoBehaviour {
 					animationStarted = true;
 
 					// From 45° to 180° the deer turns right (positive Y); otherwise it turns left.
-					if(a2 > 45.0f && a2 <= 180.0f) {
+					if(turnAngle > 45.0f && turnAngle <= 180.0f) {
 					
 						currentAnimation = turnRightPose[Random.Range(0, turnRightPose.Length)];
 
@@ -419,7 +419,7 @@ public class AnimalBehavior : MonoBehaviour {
 
 				if(animationStarted) {
 				
-					if(a2 > 45.0f && a2 <= 180.0f) {
+					if(turnAngle > 45.0f && turnAngle <= 180.0f) {
 						
 						transform.Rotate(new Vector3(0, 20.0f * Time.deltaTime, 0));
 						
